@@ -1,0 +1,119 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Text;
+
+namespace Common
+{
+    /// <summary>
+    /// JsonHandle 的摘要说明
+    /// </summary>
+    public class JsonHandle<T>
+    {
+        public static String GetJosnString(int iTotalCount, int iPageIndex, int iPageSize, IList<T> _objList, string strID, String[] strField)
+        {
+            try
+            {
+                int h = JsonHandle<T>.GetTotalPage(iTotalCount, iPageSize);
+                StringBuilder builder1 = new StringBuilder();
+                builder1.Append("{\"page\":" + iPageIndex + ",\"total\":" + h + ",\"records\":" + iTotalCount + ",\"rows\":[");
+
+
+                if (_objList != null)
+                {
+                    for (int i = 0; i < _objList.Count; i++)
+                    {
+                        builder1.Append("{\"id\":" + _objList[i].GetType().GetProperty(strID).GetValue(_objList[i], null) + ",\"cell\":[");
+                        
+                        if (strField != null)
+                        {
+                            for (int j = 0; j < strField.Length; j++)
+                            {
+                                if (j != strField.Length - 1)
+                                    builder1.Append("\"" + _objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null) + "\",");
+                                else
+                                    builder1.Append("\"" + _objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null) + "\"");
+                            }
+                        }
+                        if (i != _objList.Count - 1)
+                            builder1.Append("]}" + ",");
+                        else
+                            builder1.Append("]}");
+                    }
+                }
+                builder1.Append("]}");
+                return builder1.ToString();
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+        }
+
+        /// <summary>
+        /// 无分页返回Josn
+        /// </summary>
+        /// <param name="_objList"></param>
+        /// <param name="strField"></param>
+        /// <returns></returns>
+        public static String GetJsonString(IList<T> _objList, String[] strField)
+        {
+            try
+            {
+                StringBuilder builder1 = new StringBuilder();
+
+                if (_objList != null)
+                {
+                    if (_objList.Count > 1)
+                        builder1.Append("[");
+
+                   
+
+                    for (int i = 0; i < _objList.Count; i++)
+                    {
+                        builder1.Append("{");
+                       if (strField != null)
+                       {
+                           for (int j = 0; j < strField.Length; j++)
+                           {
+                               if (j != strField.Length - 1)
+                                   builder1.Append("\"" + strField[j] + "\":\"" + _objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null) + "\",");
+                               else
+                                   builder1.Append("\"" + strField[j] + "\":\"" + _objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null) + "\"");
+                           }
+                       }
+                        if (i != _objList.Count - 1)
+                            builder1.Append("},");
+                        else
+                            builder1.Append("}");
+                    }
+
+                  
+
+                    if (_objList.Count > 1)
+                        builder1.Append("]");
+                }
+               
+                return builder1.ToString();
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+        }
+
+        public static int GetTotalPage(int iTotalCount, int iPageSize)
+        {
+            if (iTotalCount % iPageSize == 0)
+            {
+                return iTotalCount / iPageSize;
+            }
+            else
+            {
+                double iTotalPage = iTotalCount / iPageSize;
+                return Convert.ToInt32(Math.Floor(iTotalPage)) + 1;
+            }
+        }
+    }
+}

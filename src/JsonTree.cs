@@ -1,0 +1,36 @@
+using System;
+
+namespace Common
+{
+    /// <summary>
+    /// JsonTree 的摘要说明
+    /// </summary>
+    public class JsonTree
+    {
+        #region 操作TreeJosn的方法
+        public static String GetEndNode(String strURL, String strNodeName, Boolean bLastNode)
+        {
+            if (bLastNode == true)
+                return "{\"url\":\"" + strURL + "\",\"text\":\"" + strNodeName + "\"}";
+            else
+                return "{\"url\":\"" + strURL + "\",\"text\":\"" + strNodeName + "\"},";
+        }
+
+        public static String GetParentNode(Boolean bexpand, String strNodeName, Boolean bLastNode)
+        {
+            if (bLastNode == true)
+                return "{ \"text\": \"" + strNodeName + " \",\"isexpand\":\"" + bexpand.ToString() + "\", \"children\": [ ";
+            else
+                return "{ \"text\":  \"" + strNodeName + " \",\"isexpand\":\"" + bexpand.ToString() + "\", \"children\": [ ";
+        }
+
+        public static String GetParentEndNode(Boolean bLastNode)
+        {
+            if (bLastNode == true)
+                return "]}";
+            else
+                return "]},";
+        } 
+        #endregion
+    }
+}
