@@ -1,5 +1,6 @@
 using System.Data;
 using ZYUtilTools;
+using ZYARSDAL;
 using ZYARSDAL.COMM;
 
 namespace Common

@@ -22,7 +22,7 @@ namespace Common
         {
         }
 
-        public User GetUserFromUserSysId(String userSysId)
+        public Model.User GetUserFromUserSysId(String userSysId)
         {
             IUserDAL userDAL = GetDALInstance<IUserDAL>(transfer);
             return userDAL.SelectUserByUserSysId(userSysId);
@@ -34,7 +34,7 @@ namespace Common
             return userDAL.SelectCodeName(name);
         }
 
-        public Boolean ModiUser(User user)
+        public Boolean ModiUser(Model.User user)
         {
             IUserDAL userDAL = GetDALInstance<IUserDAL>(transfer);
             return userDAL.UpdateUser(user);

@@ -92,18 +92,17 @@ namespace Common.Config
 
             string PreFixName = "";
 
-            // A prefixed key "PREFIX_name" wins over the plain name; e.g. prefix A and name X try
-            // A_X first, then X.
-            if (!string.IsNullOrEmpty(_configPreFix))
-            {
-                PreFixName = _configPreFix + "_" + name;
-            }
-
             try
             {
                 if (configKeyValues == null || IsNeedInitConfig())
                 {
                     Init();
+                }
+                // A prefixed key "PREFIX_name" wins over the plain name; e.g. prefix A and name X try
+                // A_X first, then X.
+                if (!string.IsNullOrEmpty(_configPreFix))
+                {
+                    PreFixName = _configPreFix + "_" + name;
                 }
                 if (PreFixName != "")
                 {
