@@ -62,12 +62,11 @@ namespace Common.DataBase
             //计算当天0点时间
             if (todayMidnight.Hour != 0)
                 todayMidnight = todayMidnight.AddHours(0 - todayMidnight.Hour);
-            // Milliseconds are not cleared, so 08:30:15.250 becomes 00:00:00.250, not an exact
-            // midnight.
             if (todayMidnight.Minute != 0)
                 todayMidnight = todayMidnight.AddMinutes(0 - todayMidnight.Minute);
             if (todayMidnight.Second != 0)
                 todayMidnight = todayMidnight.AddSeconds(0 - todayMidnight.Second);
+            todayMidnight = todayMidnight.AddTicks(0 - todayMidnight.Ticks % TimeSpan.TicksPerSecond);
 
             return todayMidnight;
 
@@ -80,7 +79,6 @@ namespace Common.DataBase
         {
             DateTime dt = DateTime.Now;
             dt = GetToday0_00_00(dt);
-            // AddDays keeps the leftover milliseconds carried from GetToday0_00_00.
             return dt.AddDays(1);
 
         }
