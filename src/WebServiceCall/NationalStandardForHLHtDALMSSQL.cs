@@ -83,10 +83,8 @@ namespace Common.WebServiceCall
                 new SqlParameter("@IS_SUCCESS", SqlDbType.Int),
                 new SqlParameter("@MEMO", SqlDbType.VarChar)
             };
-            // REQUEST_PARAM receives outinparam and SEND_PARAM receives inparam, so the service
-            // reply lands in REQUEST_PARAM and the joined call arguments in SEND_PARAM.
-            param[0].Value = outinparam;
-            param[1].Value = inparam;
+            param[0].Value = inparam;
+            param[1].Value = outinparam;
             param[2].Value = issuccess;
             param[3].Value = memo;
             
