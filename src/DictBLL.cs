@@ -27,7 +27,7 @@ namespace Common
         /// </summary>
         /// <param name="response"></param>
         /// <param name="InputCode"></param>
-        private void GetTown(HttpResponse response, string InputCode)
+        public void GetTown(HttpResponse response, string InputCode)
         {
             ITownDAL dal = ClassBuilder.GetInstance().GetClass<ITownDAL>(transfer);
             IList<Town> towns = dal.SelectTownListByPY(InputCode);
@@ -50,7 +50,7 @@ namespace Common
         /// </summary>
         /// <param name="response"></param>
         /// <param name="InputCode"></param>
-        private void GetCity(HttpResponse response, string InputCode)
+        public void GetCity(HttpResponse response, string InputCode)
         {
             ICityDAL dal = ClassBuilder.GetInstance().GetClass<ICityDAL>(transfer);
             IList<City> citys = dal.SelectCityListByPY(InputCode);
@@ -74,7 +74,7 @@ namespace Common
         /// </summary>
         /// <param name="response"></param>
         /// <param name="InputCode"></param>
-        private void GetProvince(HttpResponse response, string InputCode)
+        public void GetProvince(HttpResponse response, string InputCode)
         {
             IProvinceDAL dal = ClassBuilder.GetInstance().GetClass<IProvinceDAL>(transfer);
             IList<Provinces> provinces = dal.SelectProvincesListByPY(InputCode);
