@@ -1,4 +1,4 @@
-using System.Web;
+using System.Net;
 using System.Xml;
 
 namespace Model
@@ -49,8 +49,8 @@ namespace Model
         /// <returns></returns>
         public string ToToolBarHTML()
         {
-            return "<a href=\"" + HttpUtility.HtmlAttributeEncode(PopedomUrl) + "\" popedomid=\"" + PopedomId + "\">"
-                + HttpUtility.HtmlEncode(PopedomName) + "</a>";
+            return "<a href=\"" + WebUtility.HtmlEncode(PopedomUrl) + "\" popedomid=\"" + PopedomId + "\">"
+                + WebUtility.HtmlEncode(PopedomName) + "</a>";
         }
     }
 }
