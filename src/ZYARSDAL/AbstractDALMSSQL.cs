@@ -1,3 +1,6 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
 using ZYUtilTools;
 
 namespace ZYARSDAL
@@ -52,6 +55,68 @@ namespace ZYARSDAL
             {
                 transfer.IsFailed = true;
             }
+        }
+
+        /// <summary>
+        /// 执行查询；出错时记录日志、标记事务失败后抛出，不在事务中时关闭连接
+        /// </summary>
+        /// <param name="method">调用的方法名（记入日志）</param>
+        /// <param name="strSql">T-SQL</param>
+        /// <param name="param">参数</param>
+        /// <returns></returns>
+        protected DataSet Query(string method, string strSql, params SqlParameter[] param)
+        {
+            MSSQLHelper helper = getHelper();
+            try
+            {
+                return helper.ExecSqlReDs(strSql, param);
+            }
+            catch (Exception ex)
+            {
+                ErrorLog.AddErrorLog(method, ex, GetType().Name);
+                this.FailTran();
+                throw;
+            }
+            finally
+            {
+                if (!isOnTran)
+                {
+                    helper.Close();
+                }
+            }
+        }
+
+        /// <summary>
+        /// 执行语句，返回受影响的行数；出错与连接的处理同 Query
+        /// </summary>
+        protected int Execute(string method, string strSql, params SqlParameter[] param)
+        {
+            MSSQLHelper helper = getHelper();
+            try
+            {
+                return helper.ExecSqlReInt(strSql, param);
+            }
+            catch (Exception ex)
+            {
+                ErrorLog.AddErrorLog(method, ex, GetType().Name);
+                this.FailTran();
+                throw;
+            }
+            finally
+            {
+                if (!isOnTran)
+                {
+                    helper.Close();
+                }
+            }
+        }
+
+        /// <summary>
+        /// 过滤值是否给出（空串、"-1"、"0"表示不过滤）
+        /// </summary>
+        protected static bool Given(string value)
+        {
+            return !string.IsNullOrEmpty(value) && value != "-1" && value != "0";
         }
 
         public abstract IDAL Clone(ITransfer transfer);

@@ -39,27 +39,10 @@ namespace ZYARSDAL
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("SELECT CONFIG_NAME, CONFIG_VALUE FROM [COMM].[COMM].[CONFIG_").Append(TableName).Append("] WITH(NOLOCK)");
-            MSSQLHelper helper = getHelper();
             IDictionary<string, string> result = new Dictionary<string, string>();
-            try
+            foreach (DataRow row in Query("GetConfigContent", strSql.ToString()).Tables[0].Rows)
             {
-                foreach (DataRow row in helper.ExecSqlReDs(strSql.ToString()).Tables[0].Rows)
-                {
-                    result[row["CONFIG_NAME"].ToString()] = row["CONFIG_VALUE"].ToString();
-                }
-            }
-            catch (Exception ex)
-            {
-                ErrorLog.AddErrorLog("GetConfigContent", ex, "ConfigDALMSSQL");
-                this.FailTran();
-                throw;
-            }
-            finally
-            {
-                if (!isOnTran)
-                {
-                    helper.Close();
-                }
+                result[row["CONFIG_NAME"].ToString()] = row["CONFIG_VALUE"].ToString();
             }
             return result;
         }

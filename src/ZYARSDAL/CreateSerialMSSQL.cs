@@ -59,25 +59,8 @@ namespace ZYARSDAL
             strSql.Append("WHERE NOT EXISTS (SELECT 1 FROM ").Append(table).Append(" WHERE SERIAL_TYPE=@SERIAL_TYPE);");
             strSql.Append("UPDATE ").Append(table).Append(" SET CURRENT_VALUE=CURRENT_VALUE+@COUNT WHERE SERIAL_TYPE=@SERIAL_TYPE;");
             strSql.Append("SELECT CURRENT_VALUE FROM ").Append(table).Append(" WHERE SERIAL_TYPE=@SERIAL_TYPE");
-            MSSQLHelper helper = getHelper();
-            try
-            {
-                return Convert.ToDecimal(helper.ExecSqlReDs(strSql.ToString(),
-                    new SqlParameter("@SERIAL_TYPE", serialType), new SqlParameter("@COUNT", count)).Tables[0].Rows[0][0]);
-            }
-            catch (Exception ex)
-            {
-                ErrorLog.AddErrorLog("Reserve", ex, "CreateSerialMSSQL");
-                this.FailTran();
-                throw;
-            }
-            finally
-            {
-                if (!isOnTran)
-                {
-                    helper.Close();
-                }
-            }
+            return Convert.ToDecimal(Query("Reserve", strSql.ToString(),
+                new SqlParameter("@SERIAL_TYPE", serialType), new SqlParameter("@COUNT", count)).Tables[0].Rows[0][0]);
         }
     }
 }

@@ -33,7 +33,7 @@ namespace ZYARSDAL.ARS_CONFIG
         /// <returns></returns>
         public string GetConfigValueForValue(string configName, string nodeName)
         {
-            DataTable table = Query("SELECT CONFIG_VALUE FROM [ARS].[dbo].[ARS_CONFIG] WITH(NOLOCK) WHERE CONFIG_NAME=@CONFIG_NAME",
+            DataTable table = Query("GetConfigValueForValue", "SELECT CONFIG_VALUE FROM [ARS].[dbo].[ARS_CONFIG] WITH(NOLOCK) WHERE CONFIG_NAME=@CONFIG_NAME",
                 new SqlParameter("@CONFIG_NAME", configName)).Tables[0];
             if (table.Rows.Count == 0)
             {
@@ -51,7 +51,7 @@ namespace ZYARSDAL.ARS_CONFIG
         /// <returns></returns>
         public DateTime GetDateTimeNow()
         {
-            return Convert.ToDateTime(Query("SELECT GETDATE()").Tables[0].Rows[0][0]);
+            return Convert.ToDateTime(Query("GetDateTimeNow", "SELECT GETDATE()").Tables[0].Rows[0][0]);
         }
 
         /// <summary>
@@ -60,29 +60,7 @@ namespace ZYARSDAL.ARS_CONFIG
         /// <returns></returns>
         public DataSet GetAllBlackListLimit()
         {
-            return Query("SELECT LIMIT_TYPE, LIMIT_ITEM FROM [ARS].[dbo].[BLACK_LIST_LIMIT] WITH(NOLOCK)");
-        }
-
-        private DataSet Query(string strSql, params SqlParameter[] param)
-        {
-            MSSQLHelper helper = getHelper();
-            try
-            {
-                return helper.ExecSqlReDs(strSql, param);
-            }
-            catch (Exception ex)
-            {
-                ErrorLog.AddErrorLog("Query", ex, "ArsConfigDALMSSQL");
-                this.FailTran();
-                throw;
-            }
-            finally
-            {
-                if (!isOnTran)
-                {
-                    helper.Close();
-                }
-            }
+            return Query("GetAllBlackListLimit", "SELECT LIMIT_TYPE, LIMIT_ITEM FROM [ARS].[dbo].[BLACK_LIST_LIMIT] WITH(NOLOCK)");
         }
     }
 }

@@ -272,13 +272,6 @@ namespace ZYARSDAL.COMM
             return Query(method, strSql.Append(" ORDER BY S.SERVICE_DATE, T.START_TIME, T.TIME_ID").ToString(), param.ToArray());
         }
 
-        /// <summary>
-        /// 过滤值有效（非空、非"-1"、非"0"）
-        /// </summary>
-        private static bool Given(string value)
-        {
-            return !string.IsNullOrEmpty(value) && value != "-1" && value != "0";
-        }
 
         /// <summary>
         /// 过滤值有效时追加 AND 条件，条件中 {0} 为参数名；pattern 把值变成参数值（如 LIKE 模式）
@@ -323,28 +316,6 @@ namespace ZYARSDAL.COMM
         {
             DataTable table = ds.Tables[0];
             return table.Rows.Count == 0 ? "" : table.Rows[0][0].ToString();
-        }
-
-        private DataSet Query(string method, string strSql, params SqlParameter[] param)
-        {
-            MSSQLHelper helper = getHelper();
-            try
-            {
-                return helper.ExecSqlReDs(strSql, param);
-            }
-            catch (Exception ex)
-            {
-                ErrorLog.AddErrorLog(method, ex, "DepartmentDALMSSQL");
-                this.FailTran();
-                throw;
-            }
-            finally
-            {
-                if (!isOnTran)
-                {
-                    helper.Close();
-                }
-            }
         }
     }
 }

@@ -55,27 +55,5 @@ namespace ZYARSDAL.COMM
             hospital.HospitalName = table.Rows[0]["HOSPITAL_NAME"].ToString();
             return hospital;
         }
-
-        private DataSet Query(string method, string strSql, params SqlParameter[] param)
-        {
-            MSSQLHelper helper = getHelper();
-            try
-            {
-                return helper.ExecSqlReDs(strSql, param);
-            }
-            catch (Exception ex)
-            {
-                ErrorLog.AddErrorLog(method, ex, "HospitalsDALMSSQL");
-                this.FailTran();
-                throw;
-            }
-            finally
-            {
-                if (!isOnTran)
-                {
-                    helper.Close();
-                }
-            }
-        }
     }
 }

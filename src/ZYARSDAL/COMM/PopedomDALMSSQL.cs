@@ -149,27 +149,5 @@ namespace ZYARSDAL.COMM
             }
             return popedoms;
         }
-
-        private DataSet Query(string method, string strSql, params SqlParameter[] param)
-        {
-            MSSQLHelper helper = getHelper();
-            try
-            {
-                return helper.ExecSqlReDs(strSql, param);
-            }
-            catch (Exception ex)
-            {
-                ErrorLog.AddErrorLog(method, ex, "PopedomDALMSSQL");
-                this.FailTran();
-                throw;
-            }
-            finally
-            {
-                if (!isOnTran)
-                {
-                    helper.Close();
-                }
-            }
-        }
     }
 }

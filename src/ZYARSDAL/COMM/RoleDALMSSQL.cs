@@ -35,25 +35,7 @@ namespace ZYARSDAL.COMM
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("SELECT ROLE_ID, ROLE_NAME FROM [COMM].[COMM].[ROLE] WITH(NOLOCK) WHERE ROLE_ID=@ROLE_ID");
-            MSSQLHelper helper = getHelper();
-            DataTable table;
-            try
-            {
-                table = helper.ExecSqlReDs(strSql.ToString(), new SqlParameter("@ROLE_ID", roleId)).Tables[0];
-            }
-            catch (Exception ex)
-            {
-                ErrorLog.AddErrorLog("SelectRoleById", ex, "RoleDALMSSQL");
-                this.FailTran();
-                throw;
-            }
-            finally
-            {
-                if (!isOnTran)
-                {
-                    helper.Close();
-                }
-            }
+            DataTable table = Query("SelectRoleById", strSql.ToString(), new SqlParameter("@ROLE_ID", roleId)).Tables[0];
             if (table.Rows.Count == 0)
             {
                 return null;

@@ -162,56 +162,10 @@ namespace ZYARSDAL.COMM
         public string CreateTSS(string userSysId)
         {
             string tss = Guid.NewGuid().ToString();
-            MSSQLHelper helper = getHelper();
-            try
-            {
-                helper.ExecSqlReInt("UPDATE [COMM].[COMM].[SYSTEM_USER] SET TSS=@TSS WHERE SYSTEM_USER_ID=@SYSTEM_USER_ID",
-                    new SqlParameter("@TSS", tss), new SqlParameter("@SYSTEM_USER_ID", userSysId));
-            }
-            catch (Exception ex)
-            {
-                ErrorLog.AddErrorLog("CreateTSS", ex, "SystemUserDALMSSQL");
-                this.FailTran();
-                throw;
-            }
-            finally
-            {
-                if (!isOnTran)
-                {
-                    helper.Close();
-                }
-            }
+            Execute("CreateTSS", "UPDATE [COMM].[COMM].[SYSTEM_USER] SET TSS=@TSS WHERE SYSTEM_USER_ID=@SYSTEM_USER_ID",
+                new SqlParameter("@TSS", tss), new SqlParameter("@SYSTEM_USER_ID", userSysId));
             return tss;
         }
 
-        /// <summary>
-        /// 过滤值是否给出（空串、"-1"、"0"表示不过滤）
-        /// </summary>
-        private static bool Given(string value)
-        {
-            return !string.IsNullOrEmpty(value) && value != "-1" && value != "0";
-        }
-
-        private DataSet Query(string method, string strSql, params SqlParameter[] param)
-        {
-            MSSQLHelper helper = getHelper();
-            try
-            {
-                return helper.ExecSqlReDs(strSql, param);
-            }
-            catch (Exception ex)
-            {
-                ErrorLog.AddErrorLog(method, ex, "SystemUserDALMSSQL");
-                this.FailTran();
-                throw;
-            }
-            finally
-            {
-                if (!isOnTran)
-                {
-                    helper.Close();
-                }
-            }
-        }
     }
 }

@@ -73,48 +73,9 @@ namespace ZYARSDAL.COMM
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("UPDATE [COMM].[COMM].[USERS] SET USER_CODE=@USER_CODE, USER_NAME=@USER_NAME, PASSWORD=@PASSWORD WHERE USER_ID=@USER_ID");
-            MSSQLHelper helper = getHelper();
-            try
-            {
-                return helper.ExecSqlReInt(strSql.ToString(), new SqlParameter("@USER_CODE", user.UserCode),
-                    new SqlParameter("@USER_NAME", user.UserName), new SqlParameter("@PASSWORD", user.Password),
-                    new SqlParameter("@USER_ID", user.UserId)) > 0;
-            }
-            catch (Exception ex)
-            {
-                ErrorLog.AddErrorLog("UpdateUser", ex, "UserDALMSSQL");
-                this.FailTran();
-                throw;
-            }
-            finally
-            {
-                if (!isOnTran)
-                {
-                    helper.Close();
-                }
-            }
-        }
-
-        private DataSet Query(string method, string strSql, params SqlParameter[] param)
-        {
-            MSSQLHelper helper = getHelper();
-            try
-            {
-                return helper.ExecSqlReDs(strSql, param);
-            }
-            catch (Exception ex)
-            {
-                ErrorLog.AddErrorLog(method, ex, "UserDALMSSQL");
-                this.FailTran();
-                throw;
-            }
-            finally
-            {
-                if (!isOnTran)
-                {
-                    helper.Close();
-                }
-            }
+            return Execute("UpdateUser", strSql.ToString(), new SqlParameter("@USER_CODE", user.UserCode),
+                new SqlParameter("@USER_NAME", user.UserName), new SqlParameter("@PASSWORD", user.Password),
+                new SqlParameter("@USER_ID", user.UserId)) > 0;
         }
     }
 }

@@ -28,24 +28,7 @@ namespace ZYARSDAL.DB
         /// <returns></returns>
         public DateTime SelectDataBaseNow()
         {
-            MSSQLHelper helper = getHelper();
-            try
-            {
-                return Convert.ToDateTime(helper.ExecSqlReDs("SELECT GETDATE()").Tables[0].Rows[0][0]);
-            }
-            catch (Exception ex)
-            {
-                ErrorLog.AddErrorLog("SelectDataBaseNow", ex, "DataBaseInfoDALMSSQL");
-                this.FailTran();
-                throw;
-            }
-            finally
-            {
-                if (!isOnTran)
-                {
-                    helper.Close();
-                }
-            }
+            return Convert.ToDateTime(Query("SelectDataBaseNow", "SELECT GETDATE()").Tables[0].Rows[0][0]);
         }
     }
 }

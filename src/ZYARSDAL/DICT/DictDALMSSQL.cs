@@ -31,24 +31,7 @@ namespace ZYARSDAL.DICT
                 strSql.Append(" WHERE INPUT_CODE LIKE @INPUT_CODE");
             }
             strSql.Append(" ORDER BY ").Append(table).Append("_ID");
-            MSSQLHelper helper = getHelper();
-            try
-            {
-                return helper.ExecSqlReDs(strSql.ToString(), new SqlParameter("@INPUT_CODE", inputCode + "%")).Tables[0];
-            }
-            catch (Exception ex)
-            {
-                ErrorLog.AddErrorLog("SelectListByPY", ex, GetType().Name);
-                this.FailTran();
-                throw;
-            }
-            finally
-            {
-                if (!isOnTran)
-                {
-                    helper.Close();
-                }
-            }
+            return Query("SelectListByPY", strSql.ToString(), new SqlParameter("@INPUT_CODE", inputCode + "%")).Tables[0];
         }
     }
 }

@@ -53,26 +53,9 @@ namespace ZYARSDAL.DICT
             strSql.Append("SELECT PY_CHAR, PY_CODE FROM [COMM].[COMM].[PY_DICT] WITH(NOLOCK) WHERE PY_CHAR IN (");
             strSql.Append(string.Join(",", param.ConvertAll(p => p.ParameterName))).Append(")");
             Dictionary<string, string> codes = new Dictionary<string, string>();
-            MSSQLHelper helper = getHelper();
-            try
+            foreach (DataRow row in Query("GetCodeByChar", strSql.ToString(), param.ToArray()).Tables[0].Rows)
             {
-                foreach (DataRow row in helper.ExecSqlReDs(strSql.ToString(), param.ToArray()).Tables[0].Rows)
-                {
-                    codes[row["PY_CHAR"].ToString()] = row["PY_CODE"].ToString();
-                }
-            }
-            catch (Exception ex)
-            {
-                ErrorLog.AddErrorLog("GetCodeByChar", ex, "PYUtilDALMSSQL");
-                this.FailTran();
-                throw;
-            }
-            finally
-            {
-                if (!isOnTran)
-                {
-                    helper.Close();
-                }
+                codes[row["PY_CHAR"].ToString()] = row["PY_CODE"].ToString();
             }
             foreach (string c in chars)
             {
