@@ -33,21 +33,7 @@ namespace ZYARSDAL.COMM
         /// <returns></returns>
         public User SelectUserByUserSysId(string userSysId)
         {
-            StringBuilder strSql = new StringBuilder();
-            strSql.Append("SELECT U.USER_ID, U.USER_CODE, U.USER_NAME, U.PASSWORD FROM [COMM].[COMM].[USERS] U WITH(NOLOCK) ");
-            strSql.Append("INNER JOIN [COMM].[COMM].[SYSTEM_USER] S WITH(NOLOCK) ON S.USER_ID=U.USER_ID WHERE S.SYSTEM_USER_ID=@SYSTEM_USER_ID");
-            DataTable table = Query("SelectUserByUserSysId", strSql.ToString(), new SqlParameter("@SYSTEM_USER_ID", userSysId)).Tables[0];
-            if (table.Rows.Count == 0)
-            {
-                return null;
-            }
-            DataRow row = table.Rows[0];
-            User user = new User();
-            user.UserId = row["USER_ID"].ToString();
-            user.UserCode = row["USER_CODE"].ToString();
-            user.UserName = row["USER_NAME"].ToString();
-            user.Password = row["PASSWORD"].ToString();
-            return user;
+            return new SystemUserDALMSSQL(transfer).SelectSystemUserById(userSysId);
         }
 
         /// <summary>
