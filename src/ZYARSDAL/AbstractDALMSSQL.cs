@@ -66,24 +66,7 @@ namespace ZYARSDAL
         /// <returns></returns>
         protected DataSet Query(string method, string strSql, params SqlParameter[] param)
         {
-            MSSQLHelper helper = getHelper();
-            try
-            {
-                return helper.ExecSqlReDs(strSql, param);
-            }
-            catch (Exception ex)
-            {
-                ErrorLog.AddErrorLog(method, ex, GetType().Name);
-                this.FailTran();
-                throw;
-            }
-            finally
-            {
-                if (!isOnTran)
-                {
-                    helper.Close();
-                }
-            }
+            return Run(method, helper => helper.ExecSqlReDs(strSql, param));
         }
 
         /// <summary>
@@ -91,10 +74,15 @@ namespace ZYARSDAL
         /// </summary>
         protected int Execute(string method, string strSql, params SqlParameter[] param)
         {
+            return Run(method, helper => helper.ExecSqlReInt(strSql, param));
+        }
+
+        private T Run<T>(string method, Func<MSSQLHelper, T> work)
+        {
             MSSQLHelper helper = getHelper();
             try
             {
-                return helper.ExecSqlReInt(strSql, param);
+                return work(helper);
             }
             catch (Exception ex)
             {
