@@ -84,6 +84,7 @@ namespace Common
                     ICreateSerial createDAL = new CreateSerialMSSQL();
                     getSerials.SerDic.Add(type, createDAL.GetNBewSerials(type, capacity));
                     getSerials.SerContainer.Add(type, new Queue<decimal>((int)capacity));
+                    getSerials.Add(type);
                 }
             }
         }

@@ -62,18 +62,21 @@ namespace Common.Tests
         [Fact]
         public void SerialPoolHandsOutReservedBlocks()
         {
+            Db.Exec("DELETE FROM [COMM].[COMM].[SERIAL] WHERE SERIAL_TYPE='POOL'");
             GetIdBLL bll = new GetIdBLL(new Transfer(), new HISDataObj(DateTime.Now));
+            Func<decimal> current = () => Convert.ToDecimal(
+                Db.Query("SELECT CURRENT_VALUE FROM [COMM].[COMM].[SERIAL] WHERE SERIAL_TYPE='POOL'").Rows[0][0]);
             bll.CreateGetSerialsPool("POOL", 3, false);
-            decimal first = bll.GetSerialBySerialsPool("POOL");
-            for (int i = 1; i <= 3; i++)
+            Assert.Equal(3, current());
+            for (int i = 1; i <= 4; i++)
             {
-                Assert.Equal(first + i, bll.GetSerialBySerialsPool("POOL"));
+                Assert.Equal(i, bll.GetSerialBySerialsPool("POOL"));
             }
-            DataTable row = Db.Query("SELECT CURRENT_VALUE FROM [COMM].[COMM].[SERIAL] WHERE SERIAL_TYPE='POOL'");
-            Assert.Equal(first + 5, Convert.ToDecimal(row.Rows[0][0]));
+            Assert.Equal(6, current());
             Assert.Throws<Exception>(() => bll.CreateGetSerialsPool("POOL", 3, false));
             bll.CreateGetSerialsPool("POOL", 2, true);
-            Assert.Equal(first + 4, bll.GetSerialBySerialsPool("POOL"));
+            Assert.Equal(5, bll.GetSerialBySerialsPool("POOL"));
+            Assert.Equal(8, current());
         }
 
         [Fact]
