@@ -26,7 +26,7 @@ namespace Common
             need = ConfigMZSK.GetConfigValueForValue("ReadCardConfig", needType);
             String[] needArray = need.Split('_');
 
-            json += "{";
+            json = "{";
             for (int i = 0; i < needArray.Length; i++)
             {
                 json += "CardType" + needArray[i] + ":'" + ConfigMZSK.GetConfigValueForValue("ReadCardConfig", "CardType" + needArray[i].ToString()) + "',";
@@ -47,7 +47,7 @@ namespace Common
             json += "}";
 
 
-            needJson += need + "|" + json;
+            needJson = need + "|" + json;
 
             return needJson;
         }

@@ -48,8 +48,12 @@ namespace Common
                     ajaxSend.AddTextParam("result", "0");
                 ajaxSend.Send(response);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ErrorLog.AddErrorLog("", ex, this.GetType().FullName);
+                ZYXmlAjaxSend ajaxSend = new ZYXmlAjaxSend();
+                ajaxSend.AddTextParam("result", "0");
+                ajaxSend.Send(response);
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 
 using Model;
@@ -14,7 +15,7 @@ namespace Common
     public static class CheckSystemUser
     {
 
-        private static Dictionary<string, string> sysUserTsDIc = new Dictionary<string, string>(500);
+        private static ConcurrentDictionary<string, string> sysUserTsDIc = new ConcurrentDictionary<string, string>(Environment.ProcessorCount, 500);
 
         public static bool CheckSysUser(string userSysId, string tss)
         {
@@ -40,7 +41,7 @@ namespace Common
             string tss = userDAL.GetCurrentTss(userSysId);
             try
             {
-                sysUserTsDIc.Add(userSysId, tss);
+                sysUserTsDIc.TryAdd(userSysId, tss);
             }
             catch
             {
@@ -68,7 +69,7 @@ namespace Common
             string tss = userDAL.CreateTSS(userSysId);
             if (!sysUserTsDIc.ContainsKey(userSysId))
             {
-                sysUserTsDIc.Add(userSysId, tss);
+                sysUserTsDIc.TryAdd(userSysId, tss);
             }
             else
             {

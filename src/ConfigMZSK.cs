@@ -31,7 +31,7 @@ namespace Common
                 IConfigDAL configFun = ClassBuilder.GetInstance().GetClass<IConfigDAL>();
                 configFun.TableName = ConfigTableName.MZSK;
                 IDictionary<string, XmlDocument> configAll = configFun.SelectAllConfigs();
-                configKeyValues = new Dictionary<string, Dictionary<string, string>>(20);
+                Dictionary<string, Dictionary<string, string>> all = new Dictionary<string, Dictionary<string, string>>(20);
 
                 foreach (var configDoc in configAll)
                 {
@@ -42,8 +42,9 @@ namespace Common
                     {
                         keyValues.Add(rootNode.ChildNodes[i].Name, rootNode.ChildNodes[i].InnerText);
                     }
-                    configKeyValues.Add(configDoc.Key,keyValues);
+                    all.Add(configDoc.Key,keyValues);
                 }
+                configKeyValues = all;
             }
             catch (Exception ex)
             {

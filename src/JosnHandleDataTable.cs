@@ -19,15 +19,15 @@ namespace Common
                 {
                     for (int i = 0; i < _dt.Rows.Count; i++)
                     {
-                        sbuff.Append("{\"id\":" + _dt.Rows[i][strID].ToString() + ",\"cell\":[");
+                        sbuff.Append("{\"id\":" + JsonText.Id(_dt.Rows[i][strID]) + ",\"cell\":[");
                         if (strField != null)
                         {
                             for (int j = 0; j < strField.Length; j++)
                             {
                                 if (j != strField.Length - 1)
-                                    sbuff.Append("\"" + _dt.Rows[i][strField[j]].ToString() + "\",");
+                                    sbuff.Append("\"" + JsonText.Escape(_dt.Rows[i][strField[j]]) + "\",");
                                 else
-                                    sbuff.Append("\"" + _dt.Rows[i][strField[j]].ToString() + "\"");
+                                    sbuff.Append("\"" + JsonText.Escape(_dt.Rows[i][strField[j]]) + "\"");
                             }
                         }
                         if (i != _dt.Rows.Count - 1)
@@ -66,9 +66,9 @@ namespace Common
                         for (int j = 0; j < strField.Length; j++)
                         {
                             if (j != strField.Length - 1)
-                                sbuff.Append("\"" + strField[j] + "\":\"" + _dt.Rows[i][strField[j]].ToString() + "\",");
+                                sbuff.Append("\"" + strField[j] + "\":\"" + JsonText.Escape(_dt.Rows[i][strField[j]]) + "\",");
                             else
-                                sbuff.Append("\"" + strField[j] + "\":\"" + _dt.Rows[i][strField[j]].ToString() + "\"");
+                                sbuff.Append("\"" + strField[j] + "\":\"" + JsonText.Escape(_dt.Rows[i][strField[j]]) + "\"");
                         }
                         if (i != _dt.Rows.Count - 1)
                             sbuff.Append("},");

@@ -24,16 +24,16 @@ namespace Common
                 {
                     for (int i = 0; i < _objList.Count; i++)
                     {
-                        builder1.Append("{\"id\":" + _objList[i].GetType().GetProperty(strID).GetValue(_objList[i], null) + ",\"cell\":[");
+                        builder1.Append("{\"id\":" + JsonText.Id(_objList[i].GetType().GetProperty(strID).GetValue(_objList[i], null)) + ",\"cell\":[");
                         
                         if (strField != null)
                         {
                             for (int j = 0; j < strField.Length; j++)
                             {
                                 if (j != strField.Length - 1)
-                                    builder1.Append("\"" + _objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null) + "\",");
+                                    builder1.Append("\"" + JsonText.Escape(_objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null)) + "\",");
                                 else
-                                    builder1.Append("\"" + _objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null) + "\"");
+                                    builder1.Append("\"" + JsonText.Escape(_objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null)) + "\"");
                             }
                         }
                         if (i != _objList.Count - 1)
@@ -78,9 +78,9 @@ namespace Common
                            for (int j = 0; j < strField.Length; j++)
                            {
                                if (j != strField.Length - 1)
-                                   builder1.Append("\"" + strField[j] + "\":\"" + _objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null) + "\",");
+                                   builder1.Append("\"" + strField[j] + "\":\"" + JsonText.Escape(_objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null)) + "\",");
                                else
-                                   builder1.Append("\"" + strField[j] + "\":\"" + _objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null) + "\"");
+                                   builder1.Append("\"" + strField[j] + "\":\"" + JsonText.Escape(_objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null)) + "\"");
                            }
                        }
                         if (i != _objList.Count - 1)

@@ -11,17 +11,17 @@ namespace Common
         public static String GetEndNode(String strURL, String strNodeName, Boolean bLastNode)
         {
             if (bLastNode == true)
-                return "{\"url\":\"" + strURL + "\",\"text\":\"" + strNodeName + "\"}";
+                return "{\"url\":\"" + JsonText.Escape(strURL) + "\",\"text\":\"" + JsonText.Escape(strNodeName) + "\"}";
             else
-                return "{\"url\":\"" + strURL + "\",\"text\":\"" + strNodeName + "\"},";
+                return "{\"url\":\"" + JsonText.Escape(strURL) + "\",\"text\":\"" + JsonText.Escape(strNodeName) + "\"},";
         }
 
         public static String GetParentNode(Boolean bexpand, String strNodeName, Boolean bLastNode)
         {
             if (bLastNode == true)
-                return "{ \"text\": \"" + strNodeName + " \",\"isexpand\":\"" + bexpand.ToString() + "\", \"children\": [ ";
+                return "{ \"text\": \"" + JsonText.Escape(strNodeName) + " \",\"isexpand\":\"" + bexpand.ToString() + "\", \"children\": [ ";
             else
-                return "{ \"text\":  \"" + strNodeName + " \",\"isexpand\":\"" + bexpand.ToString() + "\", \"children\": [ ";
+                return "{ \"text\":  \"" + JsonText.Escape(strNodeName) + " \",\"isexpand\":\"" + bexpand.ToString() + "\", \"children\": [ ";
         }
 
         public static String GetParentEndNode(Boolean bLastNode)

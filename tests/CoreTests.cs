@@ -94,6 +94,10 @@ namespace Common.Tests
             Assert.Equal(4, JosnHandleDataTable.GetTotalPage(10, 3));
             Assert.Equal(3, JosnHandleDataTable.GetTotalPage(9, 3));
             Assert.Equal("{\"rows\":[]}", JosnHandleDataTable.AspxLoad(10));
+            dt.Clear();
+            dt.Rows.Add("k\"1", "a\\b\"");
+            Assert.Equal("{\"rows\":[{\"id\":\"k\\\"1\",\"cell\":[\"a\\\\b\\\"\"]}]}", JosnHandleDataTable.GetJosnString(dt, "ID", new[] { "NAME" }));
+            Assert.Equal("{\"NAME\":\"a\\\\b\\\"\"}", JosnHandleDataTable.GetJosnString(dt, new[] { "NAME" }));
         }
 
         [Fact]
@@ -106,6 +110,10 @@ namespace Common.Tests
             roles.Add(new Model.Role { RoleId = 8, RoleName = "s" });
             Assert.Equal("[{\"RoleId\":\"7\"},{\"RoleId\":\"8\"}]", JsonHandle<Model.Role>.GetJsonString(roles, new[] { "RoleId" }));
             Assert.Equal(2, JsonHandle<Model.Role>.GetTotalPage(4, 2));
+            roles = new List<Model.Role> { new Model.Role { RoleName = "r\"\\" } };
+            Assert.Equal("{\"page\":1,\"total\":1,\"records\":1,\"rows\":[{\"id\":\"r\\\"\\\\\",\"cell\":[\"r\\\"\\\\\"]}]}",
+                JsonHandle<Model.Role>.GetJosnString(1, 1, 1, roles, "RoleName", new[] { "RoleName" }));
+            Assert.Equal("{\"RoleName\":\"r\\\"\\\\\"}", JsonHandle<Model.Role>.GetJsonString(roles, new[] { "RoleName" }));
         }
 
         [Fact]
@@ -116,6 +124,8 @@ namespace Common.Tests
             Assert.Equal("{ \"text\": \"n \",\"isexpand\":\"True\", \"children\": [ ", JsonTree.GetParentNode(true, "n", true));
             Assert.Equal("]}", JsonTree.GetParentEndNode(true));
             Assert.Equal("]},", JsonTree.GetParentEndNode(false));
+            Assert.Equal("{\"url\":\"u\\\\\",\"text\":\"\\\"n\\\"\"}", JsonTree.GetEndNode("u\\", "\"n\"", true));
+            Assert.Equal("{ \"text\":  \"\\\"n \",\"isexpand\":\"False\", \"children\": [ ", JsonTree.GetParentNode(false, "\"n", false));
         }
 
         [Fact]

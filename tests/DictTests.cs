@@ -73,7 +73,7 @@ namespace Common.Tests
             Assert.Equal(new Dictionary<string, string> { { "乙", "yi" }, { "甲", "jia" } }, PYUtil.GetCodeByChar("乙x甲乙"));
             Assert.Empty(PYUtil.GetCodeByChar(""));
             Assert.Equal(new[] { "YixJiaYi", "YxJY" }, PYUtil.GetSingleCodeByString("乙x甲乙"));
-            Assert.Equal(new[] { "乙甲", "YIJIA" }, PYUtil.GetCodeByString("乙x甲乙"));
+            Assert.Equal(new[] { "YIJIA", "YJ" }, PYUtil.GetCodeByString("乙x甲乙"));
         }
     }
 }

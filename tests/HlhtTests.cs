@@ -57,14 +57,16 @@ namespace Common.Tests
             {
                 Success("OrganizationDetailQuery", "<queryDeptId>" + id + "</queryDeptId><queryDeptName>N</queryDeptName>", id);
             }
+            Client(url).OrganizationDetailQuery("O63", "A&B", "R", "S");
+            Success("OrganizationDetailQuery", "<queryDeptId>O63</queryDeptId><queryDeptName>A&amp;B</queryDeptName>", "O63");
         }
 
         [Fact]
         public void RefusedAndUnreachableCallsAreLoggedAsFailures()
         {
-            Client(url).OrganizationDetailQuery("E61<", "N", "R", "S");
+            Client(url).OrganizationDetailQuery("E61\u0001", "N", "R", "S");
             Client("http://127.0.0.1:" + FreePort() + "/hip/").OrganizationDetailQuery("E62", "N", "R", "S");
-            foreach (string id in new[] { "E61<", "E62" })
+            foreach (string id in new[] { "E61\u0001", "E62" })
             {
                 DataRow row = Log(id);
                 Assert.Equal(0L, row["IS_SUCCESS"]);

@@ -79,7 +79,7 @@ namespace Common.Tests
             Db.Insert("[COMM].[COMM].[USERS]", "USER_ID", "U7", "USER_CODE", "c7", "USER_NAME", "n7", "PASSWORD", "old".GetMD5String());
             Db.Insert("[COMM].[COMM].[SYSTEM_USER]", "SYSTEM_USER_ID", "S7", "USER_ID", "U7", "HOSPITAL_ID", "H7", "DEPT_ID", "D7",
                 "ROLE_ID", 70, "TSS", "tok7");
-            foreach (string[] p in new[] { "701:0:Reg::0", "702:701:Book:/b.aspx?:1", "703:0:Find:/f.aspx:1" }.Select(i => i.Split(':')))
+            foreach (string[] p in new[] { "701:0:Reg::0", "702:701:Book:/b.aspx?:1", "703:0:Fi\\nd:/f.aspx:1" }.Select(i => i.Split(':')))
             {
                 Db.Insert("[COMM].[COMM].[POPEDOM_ITEM]", "POPEDOM_ITEM_ID", p[0], "PARENT_ID", p[1], "POPEDOM_NAME", p[2],
                     "POPEDOM_URL", p[3], "IS_FAST", p[4], "SYSTEM_ID", "ARS");
@@ -154,7 +154,7 @@ namespace Common.Tests
         public void SearchMenu()
         {
             Assert.EndsWith("\n<root><MenuTreeJson>[{text:'Reg',id:'701',children:[{text:'Book',id:'702',url:'/b.aspx?SysId=ARS&amp;'}]},"
-                + "{text:'Find',id:'703',url:'/f.aspx'}]</MenuTreeJson></root>", Get("para=SearchMenu", Sys7));
+                + "{text:'Fi\\\\nd',id:'703',url:'/f.aspx'}]</MenuTreeJson></root>", Get("para=SearchMenu", Sys7));
         }
 
         [Fact]
@@ -166,6 +166,7 @@ namespace Common.Tests
             Assert.Equal("old".GetMD5String(), Db.Query(sql).Rows[0][0]);
             Assert.EndsWith("<root><result>1</result></root>", Get("job=pwd", string.Format(pwd, "old")));
             Assert.Equal("new".GetMD5String(), Db.Query(sql).Rows[0][0]);
+            Assert.EndsWith("<root><result>0</result></root>", Get("job=pwd", string.Format(pwd, "new").Replace("S7", "S0")));
             Assert.EndsWith("\nn7|c7", Get("job=user"));
         }
 
@@ -174,9 +175,9 @@ namespace Common.Tests
         {
             // 本域用 HttpUtility 会使 Mono 改读 Web.config
             Assert.EndsWith("<xml><toolbar><item id=\"701\" type=\"button\" text=\"Reg\" popedomid=\"701\"><item id=\"702\" type=\"button\" "
-                + "text=\"Book\" popedomid=\"702\" /></item><item id=\"703\" type=\"button\" text=\"Find\" popedomid=\"703\" /></toolbar></xml></root>",
+                + "text=\"Book\" popedomid=\"702\" /></item><item id=\"703\" type=\"button\" text=\"Fi\\nd\" popedomid=\"703\" /></toolbar></xml></root>",
                 WebUtility.HtmlDecode(Get("job=bar", Sys7)));
-            Assert.EndsWith("\n<a href=\"/b.aspx?\" popedomid=\"702\">Book</a><a href=\"/f.aspx\" popedomid=\"703\">Find</a>", Get("job=fast"));
+            Assert.EndsWith("\n<a href=\"/b.aspx?\" popedomid=\"702\">Book</a><a href=\"/f.aspx\" popedomid=\"703\">Fi\\nd</a>", Get("job=fast"));
         }
     }
 }

@@ -45,16 +45,13 @@ namespace Common.DICT
             StringBuilder sbFirstCode = new StringBuilder();
             foreach (KeyValuePair<string, string> kv in dic)
             {
-                // Keys are appended to the first string, so it is built from the upper-cased keys
-                // themselves rather than their codes.
-                string key = kv.Key.ToUpper();
                 string value = kv.Value.ToUpper();
 
-                sbInputCode.Append(key);
-                sbFirstCode.Append(value);
+                sbInputCode.Append(value);
+                sbFirstCode.Append(value.Substring(0, 1));
             }
-            // Index 0 holds the joined keys and index 1 the joined values, e.g. two entries give
-            // two concatenated strings.
+            // Index 0 holds the joined codes and index 1 their first letters, e.g. yi and jia give
+            // YIJIA and YJ.
             return new string[] { sbInputCode.ToString(), sbFirstCode.ToString() };
         }
     }

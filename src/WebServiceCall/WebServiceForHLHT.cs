@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Security;
 using System.Text;
 using ZYUtilTools;
 using Model;
@@ -51,14 +52,13 @@ namespace Common.WebServiceCall
 
         public void PatientRegistryFindCandidatesQuery(string TypeValue, string outPatId, string ReceiverId, string SenderId)
         {
-            // Values are appended without XML escaping, so a value holding '<' or '&' yields
-            // malformed XML. uId is always sent empty.
+            // Values are XML-escaped before they are appended. uId is always sent empty.
             StringBuilder sbXml = new StringBuilder("<data><uId></uId>");
-            sbXml.Append("<userSysId>").Append(hisDataObj.UserSysId).Append("</userSysId>");
-            sbXml.Append("<TypeValue>").Append(TypeValue).Append("</TypeValue>");
-            sbXml.Append("<outPatId>").Append(outPatId).Append("</outPatId>");
-            sbXml.Append("<ReceiverId>").Append(ReceiverId).Append("</ReceiverId>");
-            sbXml.Append("<SenderId>").Append(SenderId).Append("</SenderId>");
+            sbXml.Append("<userSysId>").Append(SecurityElement.Escape(hisDataObj.UserSysId)).Append("</userSysId>");
+            sbXml.Append("<TypeValue>").Append(SecurityElement.Escape(TypeValue)).Append("</TypeValue>");
+            sbXml.Append("<outPatId>").Append(SecurityElement.Escape(outPatId)).Append("</outPatId>");
+            sbXml.Append("<ReceiverId>").Append(SecurityElement.Escape(ReceiverId)).Append("</ReceiverId>");
+            sbXml.Append("<SenderId>").Append(SecurityElement.Escape(SenderId)).Append("</SenderId>");
             sbXml.Append("</data>");
             //ARS调用互联互通
             ExecuteMethod("PatientRegistryFindCandidatesQuery", sbXml.ToString());
@@ -96,13 +96,13 @@ namespace Common.WebServiceCall
         public void ProviderDetailsQuery(string SexId, string BirthDate, string UserId, string UserName, string ReceiverId, string SenderId)
         {
             StringBuilder sbXml = new StringBuilder("<data><uId></uId>");
-            sbXml.Append("<userSysId>").Append(hisDataObj.UserSysId).Append("</userSysId>");
-            sbXml.Append("<Sex>").Append(SexId).Append("</Sex>");
-            sbXml.Append("<birthDate>").Append(BirthDate).Append("</birthDate>");
-            sbXml.Append("<UserId>").Append(UserId).Append("</UserId>");
-            sbXml.Append("<UserName>").Append(UserName).Append("</UserName>");
-            sbXml.Append("<ReceiverId>").Append(ReceiverId).Append("</ReceiverId>");
-            sbXml.Append("<SenderId>").Append(SenderId).Append("</SenderId>");
+            sbXml.Append("<userSysId>").Append(SecurityElement.Escape(hisDataObj.UserSysId)).Append("</userSysId>");
+            sbXml.Append("<Sex>").Append(SecurityElement.Escape(SexId)).Append("</Sex>");
+            sbXml.Append("<birthDate>").Append(SecurityElement.Escape(BirthDate)).Append("</birthDate>");
+            sbXml.Append("<UserId>").Append(SecurityElement.Escape(UserId)).Append("</UserId>");
+            sbXml.Append("<UserName>").Append(SecurityElement.Escape(UserName)).Append("</UserName>");
+            sbXml.Append("<ReceiverId>").Append(SecurityElement.Escape(ReceiverId)).Append("</ReceiverId>");
+            sbXml.Append("<SenderId>").Append(SecurityElement.Escape(SenderId)).Append("</SenderId>");
             sbXml.Append("</data>");
             ExecuteMethod("ProviderDetailsQuery", sbXml.ToString());
         }
@@ -135,11 +135,11 @@ namespace Common.WebServiceCall
         public void OrganizationDetailQuery(string DeptId, string DeptName, string ReceiverId, string SenderId)
         {
             StringBuilder sbXml = new StringBuilder("<data><uId></uId>");
-            sbXml.Append("<userSysId>").Append(hisDataObj.UserSysId).Append("</userSysId>");
-            sbXml.Append("<queryDeptId>").Append(DeptId).Append("</queryDeptId>");
-            sbXml.Append("<queryDeptName>").Append(DeptName).Append("</queryDeptName>");
-            sbXml.Append("<ReceiverId>").Append(ReceiverId).Append("</ReceiverId>");
-            sbXml.Append("<SenderId>").Append(SenderId).Append("</SenderId>");
+            sbXml.Append("<userSysId>").Append(SecurityElement.Escape(hisDataObj.UserSysId)).Append("</userSysId>");
+            sbXml.Append("<queryDeptId>").Append(SecurityElement.Escape(DeptId)).Append("</queryDeptId>");
+            sbXml.Append("<queryDeptName>").Append(SecurityElement.Escape(DeptName)).Append("</queryDeptName>");
+            sbXml.Append("<ReceiverId>").Append(SecurityElement.Escape(ReceiverId)).Append("</ReceiverId>");
+            sbXml.Append("<SenderId>").Append(SecurityElement.Escape(SenderId)).Append("</SenderId>");
             sbXml.Append("</data>");
             ExecuteMethod("OrganizationDetailQuery", sbXml.ToString());
         }
@@ -151,8 +151,8 @@ namespace Common.WebServiceCall
         /// <param name="xmlstr"></param>
         private void ExecuteMethod(String pMethodName, string xmlstr)
         {
-            // Any exception thrown while building the proxy or starting the call is swallowed, so
-            // that call leaves no log row at all.
+            // An exception thrown while building the proxy or starting the call is logged as a
+            // failed call, like one reported by the error callback.
             try
             {
                 TPSVService.WebServiceProxy client = new TPSVService.WebServiceProxy(WebUrlForArs, "HIPMessageServer");
@@ -170,9 +170,9 @@ namespace Common.WebServiceCall
                     ReturnErrorobj(ex, par2);
                 });//设置为调用成功的回调方法 和 调用失败的回调方法
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                ReturnErrorobj(ex, new Object[] { pMethodName, xmlstr });
             }
         }
 
