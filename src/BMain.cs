@@ -70,10 +70,10 @@ namespace Common
                     DataRow[] drs = ds.Tables[0].Select("PARENT_ID = 0");
                     foreach (DataRow dr in drs)
                     {
-                        OAMenuTree.Append("{text:'" + JsonText.Escape(dr["POPEDOM_NAME"]));
+                        OAMenuTree.Append("{text:'" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["POPEDOM_NAME"])));
                         OAMenuTree.Append("',id:'" + dr["POPEDOM_ITEM_ID"] + "'");
                         if (dr["POPEDOM_URL"].ToString() != "")
-                            OAMenuTree.Append(",url:'" + JsonText.Escape(dr["POPEDOM_URL"]) + "'");
+                            OAMenuTree.Append(",url:'" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["POPEDOM_URL"])) + "'");
                         DataRow[] drs1 = ds.Tables[0].Select("PARENT_ID = " + dr["POPEDOM_ITEM_ID"]);
                         OAMenuTree = GetMenuTreeJson1(ds, drs1, OAMenuTree);
                         OAMenuTree.Append("},");
@@ -111,10 +111,10 @@ namespace Common
                     OAMenuTree.Append(",children:[");
                     foreach (DataRow dr in drs)
                     {
-                        OAMenuTree.Append("{text:'" + JsonText.Escape(dr["POPEDOM_NAME"]));
+                        OAMenuTree.Append("{text:'" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["POPEDOM_NAME"])));
                         OAMenuTree.Append("',id:'" + dr["POPEDOM_ITEM_ID"] + "'");
                         if (dr["POPEDOM_URL"].ToString() != "")
-                            OAMenuTree.Append(",url:'" + JsonText.Escape(dr["POPEDOM_URL"])+ "SysId="+System.Configuration.ConfigurationManager.AppSettings["SystemID"]+"&'");
+                            OAMenuTree.Append(",url:'" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["POPEDOM_URL"]))+ "SysId="+System.Configuration.ConfigurationManager.AppSettings["SystemID"]+"&'");
                         DataRow[] drs1 = ds.Tables[0].Select("PARENT_ID = '" + dr["POPEDOM_ITEM_ID"] + "'");
                         OAMenuTree = GetMenuTreeJson1(ds, drs1, OAMenuTree);
                         OAMenuTree.Append("},");

@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using System.Data;
 
 
@@ -25,9 +26,9 @@ namespace Common
                             for (int j = 0; j < strField.Length; j++)
                             {
                                 if (j != strField.Length - 1)
-                                    sbuff.Append("\"" + JsonText.Escape(_dt.Rows[i][strField[j]]) + "\",");
+                                    sbuff.Append("\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(_dt.Rows[i][strField[j]])) + "\",");
                                 else
-                                    sbuff.Append("\"" + JsonText.Escape(_dt.Rows[i][strField[j]]) + "\"");
+                                    sbuff.Append("\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(_dt.Rows[i][strField[j]])) + "\"");
                             }
                         }
                         if (i != _dt.Rows.Count - 1)
@@ -66,9 +67,9 @@ namespace Common
                         for (int j = 0; j < strField.Length; j++)
                         {
                             if (j != strField.Length - 1)
-                                sbuff.Append("\"" + strField[j] + "\":\"" + JsonText.Escape(_dt.Rows[i][strField[j]]) + "\",");
+                                sbuff.Append("\"" + strField[j] + "\":\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(_dt.Rows[i][strField[j]])) + "\",");
                             else
-                                sbuff.Append("\"" + strField[j] + "\":\"" + JsonText.Escape(_dt.Rows[i][strField[j]]) + "\"");
+                                sbuff.Append("\"" + strField[j] + "\":\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(_dt.Rows[i][strField[j]])) + "\"");
                         }
                         if (i != _dt.Rows.Count - 1)
                             sbuff.Append("},");

@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
@@ -31,9 +32,9 @@ namespace Common
                             for (int j = 0; j < strField.Length; j++)
                             {
                                 if (j != strField.Length - 1)
-                                    builder1.Append("\"" + JsonText.Escape(_objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null)) + "\",");
+                                    builder1.Append("\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(_objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null))) + "\",");
                                 else
-                                    builder1.Append("\"" + JsonText.Escape(_objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null)) + "\"");
+                                    builder1.Append("\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(_objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null))) + "\"");
                             }
                         }
                         if (i != _objList.Count - 1)
@@ -78,9 +79,9 @@ namespace Common
                            for (int j = 0; j < strField.Length; j++)
                            {
                                if (j != strField.Length - 1)
-                                   builder1.Append("\"" + strField[j] + "\":\"" + JsonText.Escape(_objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null)) + "\",");
+                                   builder1.Append("\"" + strField[j] + "\":\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(_objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null))) + "\",");
                                else
-                                   builder1.Append("\"" + strField[j] + "\":\"" + JsonText.Escape(_objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null)) + "\"");
+                                   builder1.Append("\"" + strField[j] + "\":\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(_objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null))) + "\"");
                            }
                        }
                         if (i != _objList.Count - 1)

@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 
 namespace Common
 {
@@ -11,17 +12,17 @@ namespace Common
         public static String GetEndNode(String strURL, String strNodeName, Boolean bLastNode)
         {
             if (bLastNode == true)
-                return "{\"url\":\"" + JsonText.Escape(strURL) + "\",\"text\":\"" + JsonText.Escape(strNodeName) + "\"}";
+                return "{\"url\":\"" + HttpUtility.JavaScriptStringEncode(strURL) + "\",\"text\":\"" + HttpUtility.JavaScriptStringEncode(strNodeName) + "\"}";
             else
-                return "{\"url\":\"" + JsonText.Escape(strURL) + "\",\"text\":\"" + JsonText.Escape(strNodeName) + "\"},";
+                return "{\"url\":\"" + HttpUtility.JavaScriptStringEncode(strURL) + "\",\"text\":\"" + HttpUtility.JavaScriptStringEncode(strNodeName) + "\"},";
         }
 
         public static String GetParentNode(Boolean bexpand, String strNodeName, Boolean bLastNode)
         {
             if (bLastNode == true)
-                return "{ \"text\": \"" + JsonText.Escape(strNodeName) + " \",\"isexpand\":\"" + bexpand.ToString() + "\", \"children\": [ ";
+                return "{ \"text\": \"" + HttpUtility.JavaScriptStringEncode(strNodeName) + " \",\"isexpand\":\"" + bexpand.ToString() + "\", \"children\": [ ";
             else
-                return "{ \"text\":  \"" + JsonText.Escape(strNodeName) + " \",\"isexpand\":\"" + bexpand.ToString() + "\", \"children\": [ ";
+                return "{ \"text\":  \"" + HttpUtility.JavaScriptStringEncode(strNodeName) + " \",\"isexpand\":\"" + bexpand.ToString() + "\", \"children\": [ ";
         }
 
         public static String GetParentEndNode(Boolean bLastNode)
