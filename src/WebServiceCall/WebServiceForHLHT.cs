@@ -75,11 +75,9 @@ namespace Common.WebServiceCall
         /// <param name="SenderId"></param>
         public void ProviderDetailsQueryAsync(string SexId, string BirthDate, string UserId, string UserName, string ReceiverId, string SenderId)
         {
-            // The lambda parameter names do not match their meaning; values still pass through by
-            // position, SexId first and SenderId last.
-            Action<string, string, string, string, string, string> action = (pTypeValue, poutPatId, pReceiverId, pSenderId, pUserId, pUserName) =>
+            Action<string, string, string, string, string, string> action = (pSexId, pBirthDate, pUserId, pUserName, pReceiverId, pSenderId) =>
             {
-                ProviderDetailsQuery(pTypeValue, poutPatId, pReceiverId, pSenderId, pUserId, pUserName);
+                ProviderDetailsQuery(pSexId, pBirthDate, pUserId, pUserName, pReceiverId, pSenderId);
             };
             action.BeginInvoke(SexId, BirthDate, UserId, UserName, ReceiverId, SenderId, null, null);
         }
@@ -116,11 +114,9 @@ namespace Common.WebServiceCall
         /// <param name="SenderId"></param>
         public void OrganizationDetailQueryAsync(string DeptId, string DeptName, string ReceiverId, string SenderId)
         {
-            // The lambda names are misleading: pTypeValue carries DeptId and poutPatId carries
-            // DeptName.
-            Action<string, string, string, string> action = (pTypeValue, poutPatId, pReceiverId, pSenderId) =>
+            Action<string, string, string, string> action = (pDeptId, pDeptName, pReceiverId, pSenderId) =>
             {
-                OrganizationDetailQuery(pTypeValue, poutPatId, pReceiverId, pSenderId);
+                OrganizationDetailQuery(pDeptId, pDeptName, pReceiverId, pSenderId);
             };
             action.BeginInvoke(DeptId, DeptName, ReceiverId, SenderId, null, null);
         }
@@ -161,13 +157,13 @@ namespace Common.WebServiceCall
                 #endregion
                 // The call completes asynchronously; exactly one of the two callbacks writes a row
                 // to the outcome log.
-                client.ExecuteQueryAsync("HIPMessageServer", args, (re1, par2) =>
+                client.ExecuteQueryAsync("HIPMessageServer", args, (re, par) =>
                 {
-                    Returnobj(re1, par2);
+                    Returnobj(re, par);
                 }
-                , (ex, par2) =>
+                , (ex, par) =>
                 {
-                    ReturnErrorobj(ex, par2);
+                    ReturnErrorobj(ex, par);
                 });//设置为调用成功的回调方法 和 调用失败的回调方法
             }
             catch (Exception ex)
@@ -179,16 +175,16 @@ namespace Common.WebServiceCall
         /// <summary>
         /// 调用服务失败时执行
         /// </summary>
-        /// <param name="arg1"></param>
-        /// <param name="arg2"></param>
-        private void ReturnErrorobj(Exception arg1, object[] arg2)
+        /// <param name="ex"></param>
+        /// <param name="par"></param>
+        private void ReturnErrorobj(Exception ex, object[] par)
         {
             // A null transfer gives the logger its own connection, independent of any caller
             // transaction.
             INationalStandardForHLHtDAL dalNationalDict = new NationalStandardForHLHtDALMSSQL(null);
             // Failure is logged with IS_SUCCESS 0, an empty reply and the exception message as
             // memo.
-            dalNationalDict.InsertHlHtLog(string.Join(",", arg2), "", 0, arg1.Message);
+            dalNationalDict.InsertHlHtLog(string.Join(",", par), "", 0, ex.Message);
         }
 
         /// <summary>
