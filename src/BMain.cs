@@ -74,8 +74,8 @@ namespace Common
                         OAMenuTree.Append("',id:'" + dr["POPEDOM_ITEM_ID"] + "'");
                         if (dr["POPEDOM_URL"].ToString() != "")
                             OAMenuTree.Append(",url:'" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["POPEDOM_URL"])) + "'");
-                        DataRow[] drs1 = ds.Tables[0].Select("PARENT_ID = " + dr["POPEDOM_ITEM_ID"]);
-                        OAMenuTree = GetMenuTreeJson1(ds, drs1, OAMenuTree);
+                        DataRow[] childRows = ds.Tables[0].Select("PARENT_ID = " + dr["POPEDOM_ITEM_ID"]);
+                        OAMenuTree = GetMenuTreeJson1(ds, childRows, OAMenuTree);
                         OAMenuTree.Append("},");
                     }
                 }
@@ -115,8 +115,8 @@ namespace Common
                         OAMenuTree.Append("',id:'" + dr["POPEDOM_ITEM_ID"] + "'");
                         if (dr["POPEDOM_URL"].ToString() != "")
                             OAMenuTree.Append(",url:'" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["POPEDOM_URL"]))+ "SysId="+System.Configuration.ConfigurationManager.AppSettings["SystemID"]+"&'");
-                        DataRow[] drs1 = ds.Tables[0].Select("PARENT_ID = '" + dr["POPEDOM_ITEM_ID"] + "'");
-                        OAMenuTree = GetMenuTreeJson1(ds, drs1, OAMenuTree);
+                        DataRow[] childRows = ds.Tables[0].Select("PARENT_ID = '" + dr["POPEDOM_ITEM_ID"] + "'");
+                        OAMenuTree = GetMenuTreeJson1(ds, childRows, OAMenuTree);
                         OAMenuTree.Append("},");
                     }
                     OAMenuTree.Length = OAMenuTree.Length - 1;

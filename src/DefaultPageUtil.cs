@@ -18,13 +18,13 @@ namespace Common
 
             StringBuilder sb = new StringBuilder();
 
-            foreach (string param1 in param)
+            foreach (string pair in param)
             {
-                string[] param2 = param1.Split('|');
+                string[] nameValue = pair.Split('|');
                 sb.Append("&");
-                sb.Append(param2[0]);
+                sb.Append(nameValue[0]);
                 sb.Append("=");
-                sb.Append(param2[1]);
+                sb.Append(nameValue[1]);
             }
             return sb.ToString();
         }

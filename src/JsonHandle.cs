@@ -16,35 +16,35 @@ namespace Common
         {
             try
             {
-                int h = JsonHandle<T>.GetTotalPage(iTotalCount, iPageSize);
-                StringBuilder builder1 = new StringBuilder();
-                builder1.Append("{\"page\":" + iPageIndex + ",\"total\":" + h + ",\"records\":" + iTotalCount + ",\"rows\":[");
+                int totalPage = JsonHandle<T>.GetTotalPage(iTotalCount, iPageSize);
+                StringBuilder builder = new StringBuilder();
+                builder.Append("{\"page\":" + iPageIndex + ",\"total\":" + totalPage + ",\"records\":" + iTotalCount + ",\"rows\":[");
 
 
                 if (_objList != null)
                 {
                     for (int i = 0; i < _objList.Count; i++)
                     {
-                        builder1.Append("{\"id\":" + JsonText.Id(_objList[i].GetType().GetProperty(strID).GetValue(_objList[i], null)) + ",\"cell\":[");
+                        builder.Append("{\"id\":" + JsonText.Id(_objList[i].GetType().GetProperty(strID).GetValue(_objList[i], null)) + ",\"cell\":[");
                         
                         if (strField != null)
                         {
                             for (int j = 0; j < strField.Length; j++)
                             {
                                 if (j != strField.Length - 1)
-                                    builder1.Append("\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(_objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null))) + "\",");
+                                    builder.Append("\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(_objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null))) + "\",");
                                 else
-                                    builder1.Append("\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(_objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null))) + "\"");
+                                    builder.Append("\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(_objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null))) + "\"");
                             }
                         }
                         if (i != _objList.Count - 1)
-                            builder1.Append("]}" + ",");
+                            builder.Append("]}" + ",");
                         else
-                            builder1.Append("]}");
+                            builder.Append("]}");
                     }
                 }
-                builder1.Append("]}");
-                return builder1.ToString();
+                builder.Append("]}");
+                return builder.ToString();
             }
             catch (Exception ex)
             {
@@ -62,41 +62,41 @@ namespace Common
         {
             try
             {
-                StringBuilder builder1 = new StringBuilder();
+                StringBuilder builder = new StringBuilder();
 
                 if (_objList != null)
                 {
                     if (_objList.Count > 1)
-                        builder1.Append("[");
+                        builder.Append("[");
 
                    
 
                     for (int i = 0; i < _objList.Count; i++)
                     {
-                        builder1.Append("{");
+                        builder.Append("{");
                        if (strField != null)
                        {
                            for (int j = 0; j < strField.Length; j++)
                            {
                                if (j != strField.Length - 1)
-                                   builder1.Append("\"" + strField[j] + "\":\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(_objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null))) + "\",");
+                                   builder.Append("\"" + strField[j] + "\":\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(_objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null))) + "\",");
                                else
-                                   builder1.Append("\"" + strField[j] + "\":\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(_objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null))) + "\"");
+                                   builder.Append("\"" + strField[j] + "\":\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(_objList[i].GetType().GetProperty(strField[j]).GetValue(_objList[i], null))) + "\"");
                            }
                        }
                         if (i != _objList.Count - 1)
-                            builder1.Append("},");
+                            builder.Append("},");
                         else
-                            builder1.Append("}");
+                            builder.Append("}");
                     }
 
                   
 
                     if (_objList.Count > 1)
-                        builder1.Append("]");
+                        builder.Append("]");
                 }
                
-                return builder1.ToString();
+                return builder.ToString();
             }
             catch (Exception ex)
             {

@@ -75,8 +75,8 @@ namespace Common
                     }
                     else
                     {
-                        XmlElement XmlElement1 = XMLHelper.GetElementByAttribute(toolbar, "item", "popedomid", popedom.ParentId.ToString(), false);
-                        XmlElement1.AppendChild(popedom.ToXMLNode(doc));
+                        XmlElement parentItem = XMLHelper.GetElementByAttribute(toolbar, "item", "popedomid", popedom.ParentId.ToString(), false);
+                        parentItem.AppendChild(popedom.ToXMLNode(doc));
                     }
                 }
             }
