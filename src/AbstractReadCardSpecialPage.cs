@@ -29,10 +29,10 @@ namespace Common
             json = "{";
             for (int i = 0; i < needArray.Length; i++)
             {
-                json += "CardType" + needArray[i] + ":'" + ConfigMZSK.GetConfigValueForValue("ReadCardConfig", "CardType" + needArray[i].ToString()) + "',";
-                json += "ReadType" + needArray[i] + ":'" + ConfigMZSK.GetConfigValueForValue("ReadCardConfig", "ReadType" + needArray[i].ToString()) + "',";
-                json += "Url" + needArray[i] + ":'" + ConfigMZSK.GetConfigValueForValue("ReadCardConfig", "Url" + needArray[i].ToString()) + "',";
-                json += "ShowName" + needArray[i] + ":'" + ConfigMZSK.GetConfigValueForValue("ReadCardConfig", "ShowName" + needArray[i].ToString()) + "',";
+                json += "CardType" + needArray[i] + ":'" + ConfigMZSK.GetConfigValueForValue("ReadCardConfig", "CardType" + needArray[i]) + "',";
+                json += "ReadType" + needArray[i] + ":'" + ConfigMZSK.GetConfigValueForValue("ReadCardConfig", "ReadType" + needArray[i]) + "',";
+                json += "Url" + needArray[i] + ":'" + ConfigMZSK.GetConfigValueForValue("ReadCardConfig", "Url" + needArray[i]) + "',";
+                json += "ShowName" + needArray[i] + ":'" + ConfigMZSK.GetConfigValueForValue("ReadCardConfig", "ShowName" + needArray[i]) + "',";
             }
             json += "Length:'" + ConfigMZSK.GetConfigValueForValue("ReadCardConfig", "Length") + "',";
             json += "POne:'" + ConfigMZSK.GetConfigValueForValue("ReadCardConfig", "POne") + "',";

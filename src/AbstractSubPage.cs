@@ -6,7 +6,6 @@ using System.Web.UI;
 using Model;
 using ZYUtilTools;
 using Common.DataBase;
-using System.Security.Principal;
 using System.Web;
 using System.Net;
 
@@ -210,7 +209,6 @@ namespace Common
         {
             HttpRequest Request = HttpContext.Current.Request;
             HttpResponse Response1 = HttpContext.Current.Response;
-            IPrincipal User1 = HttpContext.Current.User;
             string HostName = Dns.GetHostName();
             String Hostip = Request.UserHostAddress;
             string UserHostAddress = Request.UserHostAddress.ToString().Trim();
@@ -223,8 +221,7 @@ namespace Common
                 HostIP = HostName;
             }
             ZYARSDAL.ARS_CONFIG.ArsConfigDALMSSQL arsCDal = new ZYARSDAL.ARS_CONFIG.ArsConfigDALMSSQL();
-            System.Data.DataSet ds = new System.Data.DataSet();
-            ds = arsCDal.GetAllBlackListLimit();
+            System.Data.DataSet ds = arsCDal.GetAllBlackListLimit();
             IsBlack = false;
             ///黑名单做限制
             if (ds != null && ds.Tables[0].Rows.Count > 0)

@@ -16,8 +16,6 @@ namespace Common
         {
             configKeyValues = null;
             lockObj = new object();
-
-            configKeyValues = null;
         }
 
         /// <summary>

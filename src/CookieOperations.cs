@@ -6,13 +6,10 @@ namespace Common
 {
     public class CookieOperations
     {
-        // Fields
         private const string LoginCk = "userid";
         private const string EmrCzyCk = "czy";
         private const string oldEmrQuality = "czybh";
 
-
-        // Methods
         public CookieOperations()
         {
         }

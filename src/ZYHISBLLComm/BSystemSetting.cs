@@ -43,7 +43,6 @@ namespace ZYHISBLLComm
         /// <param name="userSysId"></param>
         public string QueryHTMLForFastMenu(string userSysId)
         {
-            string systemuserid = "";
             string systemid = ConfigurationManager.AppSettings["SystemID"];
 
             SystemUserBL bSystemUser = new SystemUserBL(hisDataObj);
